@@ -1,0 +1,338 @@
+namespace LFS_External_Client {
+    using System;
+    using System.Collections.Generic;
+    using System.IO;
+    using System.Windows.Forms;
+    using LFS_External;
+    using LFS_External.OutGauge;
+    using LFS_External.Packets;
+
+    public partial class Form1 : Form {
+
+        /// <summary>
+        /// Set in Form1_Load. If its constructor throws, this stays null and the closing handler
+        /// will fail.
+        /// </summary>
+        LFS_External.OutGauge.OutGaugeInterface OutGauge;
+        // The car currently being driven
+        string CurrentCar = "";
+
+        /// <summary>
+        /// Per-car totals in raw units, loaded from and saved to odometer.odo.
+        /// </summary>
+        double UF1;
+        double XFG;
+        double XRG;
+        double LX4;
+        double LX6;
+        double RB4;
+        double FXO;
+        double XRT;
+        double RAC;
+        double FZ5;
+        double UFR;
+        double XFR;
+        double FXR;
+        double XRR;
+        double FZR;
+        double MRT;
+        double FBM;
+        double FOX;
+        double FO8;
+        double BF1;
+        /// <summary>
+        /// Raw units since the car last changed. It is not saved.
+        /// </summary>
+        double DistanceCurrentCar;
+        /// <summary>
+        /// Raw units since the program started. It is not saved.
+        /// </summary>
+        double DistanceToday;
+
+        public Form1() {
+            InitializeComponent();
+        }
+
+        private void Form1_Load(object sender, EventArgs e) {
+            try {
+                // Listens for OutGauge packets on UDP port 35555; the simulator must be set to
+                // send to this port. If this fails, the form still opens but never updates.
+                OutGauge = new OutGaugeInterface(35555);
+                OutGauge.OutGauge_Received += new OutGaugeInterface.OutGauge_EventHandler(OutGauge_Received);
+                OutGauge.Listen();
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message);
+            }
+
+            // Loads saved totals, one "CODE value" line per car. Codes that are not known are
+            // ignored, and a missing file leaves every total at zero.
+            try {
+                StreamReader sr = new StreamReader("odometer.odo");
+                string line = null;
+
+                while ((line = sr.ReadLine()) != null) {
+                    // Every line needs at least three characters and a space after the code. A
+                    // shorter line throws, stops the load, and leaves sr open.
+                    switch (line.Substring(0, 3)) {
+                        case "UF1":
+                            UF1 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "XFG":
+                            XFG = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "XRG":
+                            XRG = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "LX4":
+                            LX4 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "LX6":
+                            LX6 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "RB4":
+                            RB4 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FXO":
+                            FXO = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "XRT":
+                            XRT = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "RAC":
+                            RAC = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FZ5":
+                            FZ5 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "UFR":
+                            UFR = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "XFR":
+                            XFR = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FXR":
+                            FXR = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "XRR":
+                            XRR = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FZR":
+                            FZR = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "MRT":
+                            MRT = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FBM":
+                            FBM = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FOX":
+                            FOX = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "FO8":
+                            FO8 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                        case "BF1":
+                            BF1 = Convert.ToDouble(line.Remove(0, 4).Trim());
+                            break;
+                    }
+                }
+
+                sr.Close();
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.StackTrace + " - " + ex.Message);
+            }
+
+        }
+
+        /// <summary>
+        /// Handles each OutGauge packet, marshalling onto the UI thread, adding the distance to the
+        /// matching car and refreshing every label.
+        /// </summary>
+        private void OutGauge_Received(OutGaugePack og) {
+            try {
+                // Packets arrive off the UI thread, so the handler re-invokes itself on it; if the
+                // invoke throws, for instance while the form is closing, the packet is dropped.
+                if (DoInvoke()) {
+                    Object[] myArr = new Object[1];
+                    myArr[0] = og;
+                    this.Invoke(new dlgOutGauge(OutGauge_Received), myArr);
+                    return;
+                }
+            }
+            catch (Exception) {
+                return;
+            }
+
+            // Each packet adds Speed / 10 raw units to the totals. Zero or negative speed adds
+            // nothing, so reversing never lowers a total.
+            double myDouble = 0;
+            if (og.Speed > 0)
+                myDouble = og.Speed / 10;
+
+            // A car code outside these twenty still adds to the current-car and today totals, but
+            // not to any per-car total or to the overall distance.
+            switch (og.Car) {
+                case "UF1":
+                    UF1 += myDouble;
+                    // The factor turns metres into miles, so 1609 becomes about 0.99976 miles. The
+                    // label keeps only the first four characters, so 12.3456 shows as "12.3" and
+                    // 1234.5 shows as "1234". PadRight makes 0 show as "0000".
+                    label4.Text = "Total Distance in Current Car: " + (UF1 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "XFG":
+                    XFG += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (XFG * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "XRG":
+                    XRG += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (XRG * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "LX4":
+                    LX4 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (LX4 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "LX6":
+                    LX6 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (LX6 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "RB4":
+                    RB4 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (RB4 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FXO":
+                    FXO += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FXO * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "XRT":
+                    XRT += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (XRT * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "RAC":
+                    RAC += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (RAC * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FZ5":
+                    FZ5 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FZ5 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "UFR":
+                    UFR += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (UFR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "XFR":
+                    XFR += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (XFR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FXR":
+                    FXR += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FXR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "XRR":
+                    XRR += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (XRR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FZR":
+                    FZR += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FZR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "MRT":
+                    MRT += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (MRT * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FBM":
+                    FBM += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FBM * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FOX":
+                    FOX += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FOX * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "FO8":
+                    FO8 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (FO8 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+                case "BF1":
+                    BF1 += myDouble;
+                    label4.Text = "Total Distance in Current Car: " + (BF1 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+                    break;
+            }
+
+            DistanceCurrentCar += myDouble;
+            DistanceToday += myDouble;
+
+            // The same factor and four-character cut are used here, so any change to the display
+            // format must be made on every label.
+            label1.Text = "Distance in Current Car: " + (DistanceCurrentCar * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+            label2.Text = "Total Distance Today: " + (DistanceToday * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
+            // Overall is worked out again on each packet as the sum of all twenty per-car totals,
+            // so it leaves out cars outside the list.
+            label3.Text = "Overall Distance: " + Convert.ToString(((UF1 + XFG + XRG + LX4 + LX6 + RB4 + FXO +
+                                                                    XRT + RAC + FZ5 + UFR + XFR + FXR + XRR +
+                                                                    FZR + MRT + FBM + FOX + FO8 + BF1) * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4));
+
+            // The reset comes after the labels are updated, so the first packet in a new car still
+            // adds the previous car's running distance to what label1 shows. The count restarts on
+            // the next packet.
+            if (og.Car != CurrentCar) {
+                // New car
+                DistanceCurrentCar = 0;
+                CurrentCar = og.Car;
+            }
+        }
+
+        /// <summary>
+        /// Saves per-car totals on close. The file is only rewritten if it already exists, so the
+        /// first run never creates it.
+        /// </summary>
+        private void Form1_FormClosing(object sender, FormClosingEventArgs e) {
+            // Closing the listener first stops packets from changing the totals while they are
+            // being written.
+            OutGauge.Close();
+
+            if (File.Exists("odometer.odo")) {
+                // Overwrites the whole file, keeping the "CODE value" format the loader expects.
+                StreamWriter sw = new StreamWriter("odometer.odo");
+                sw.WriteLine("UF1 " + UF1);
+                sw.WriteLine("XFG " + XFG);
+                sw.WriteLine("XRG " + XRG);
+                sw.WriteLine("LX4 " + LX4);
+                sw.WriteLine("LX6 " + LX6);
+                sw.WriteLine("RB4 " + RB4);
+                sw.WriteLine("FXO " + FXO);
+                sw.WriteLine("XRT " + XRT);
+                sw.WriteLine("RAC " + RAC);
+                sw.WriteLine("FZ5 " + FZ5);
+                sw.WriteLine("UFR " + UFR);
+                sw.WriteLine("XFR " + XFR);
+                sw.WriteLine("FXR " + FXR);
+                sw.WriteLine("XRR " + XRR);
+                sw.WriteLine("FZR " + FZR);
+                sw.WriteLine("MRT " + MRT);
+                sw.WriteLine("FBM " + FBM);
+                sw.WriteLine("FOX " + FOX);
+                sw.WriteLine("FO8 " + FO8);
+                sw.WriteLine("BF1 " + BF1);
+                sw.Flush();
+                sw.Close();
+            }
+        }
+
+        /// <summary>
+        /// Decides marshalling by checking only the first child control. With no controls it
+        /// returns false and the handler runs on the calling thread.
+        /// </summary>
+        private bool DoInvoke() {
+            foreach (System.Windows.Forms.Control q in this.Controls) {
+                if (q.InvokeRequired)
+                    return true;
+                else
+                    return false;
+            }
+            return false;
+        }
+
+        private delegate void dlgOutGauge(OutGaugePack og);
+    }
+}
