@@ -171,6 +171,14 @@ namespace LFS_External_Client {
             if (og.Speed > 0)
                 myDouble = og.Speed / 10;
 
+            // The reset comes before any distance is added, so a new car's count starts with
+            // its own first packet.
+            if (og.Car != CurrentCar) {
+                // New car
+                DistanceCurrentCar = 0;
+                CurrentCar = og.Car;
+            }
+
             // A car code outside these twenty still adds to the current-car and today totals, but
             // not to any per-car total or to the overall distance.
             switch (og.Car) {
@@ -271,15 +279,6 @@ namespace LFS_External_Client {
             label3.Text = "Overall Distance: " + Convert.ToString(((UF1 + XFG + XRG + LX4 + LX6 + RB4 + FXO +
                                                                     XRT + RAC + FZ5 + UFR + XFR + FXR + XRR +
                                                                     FZR + MRT + FBM + FOX + FO8 + BF1) * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4));
-
-            // The reset comes after the labels are updated, so the first packet in a new car still
-            // adds the previous car's running distance to what label1 shows. The count restarts on
-            // the next packet.
-            if (og.Car != CurrentCar) {
-                // New car
-                DistanceCurrentCar = 0;
-                CurrentCar = og.Car;
-            }
         }
 
         /// <summary>
