@@ -1,0 +1,107 @@
+namespace LFS_External_Client.Tests {
+    using System;
+    using System.Diagnostics;
+    using System.IO;
+    using System.Net.Sockets;
+    using System.Text;
+    using System.Windows.Forms;
+    using Xunit;
+
+    /// <summary>
+    /// Drives the real Form1, shown in a temporary working folder, with OutGauge packets sent to
+    /// UDP port 35555 as the simulator sends them.
+    /// </summary>
+    public class OdometerTests : IDisposable {
+        readonly string startFolder = Environment.CurrentDirectory;
+        readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        readonly string shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "odometer.odo"));
+        Form1 form;
+
+        public void Dispose() {
+            if (!form.IsDisposed)
+                form.Close();
+            Environment.CurrentDirectory = startFolder;
+            Directory.Delete(folder, true);
+        }
+
+        private void Show(string odometer) {
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "odometer.odo"), odometer);
+            Environment.CurrentDirectory = folder;
+            form = new Form1();
+            form.Show();
+        }
+
+        private static void Send(string car, float speed, int count) {
+            byte[] data = new byte[92];
+            Encoding.ASCII.GetBytes(car, 0, car.Length, data, 4);
+            BitConverter.GetBytes(speed).CopyTo(data, 12);
+            using (UdpClient udp = new UdpClient()) {
+                for (int i = 0; i < count; i++)
+                    udp.Send(data, data.Length, "127.0.0.1", 35555);
+            }
+        }
+
+        private string Label(string name) {
+            return form.Controls[name].Text;
+        }
+
+        // Pumps the form's messages until the label shows the text, or five seconds have passed.
+        private void WaitFor(string name, string text) {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (Label(name) != text && watch.ElapsedMilliseconds < 5000)
+                Application.DoEvents();
+        }
+
+        [Fact]
+        public void PacketsAddSpeedOverTenMetresAndShowMiles() {
+            Show(shipped);
+
+            // 100 m a packet; the reversing packet adds nothing.
+            Send("XFG", 1000, 1);
+            Send("XFG", -1000, 1);
+            Send("XFG", 1000, 2);
+            WaitFor("label2", "Total Distance Today: 0.18");
+            Assert.Equal("Distance in Current Car: 0.18", Label("label1"));
+            Assert.Equal("Total Distance Today: 0.18", Label("label2"));
+            Assert.Equal("Overall Distance: 0.18", Label("label3"));
+            Assert.Equal("Total Distance in Current Car: 0.18", Label("label4"));
+
+            // A car outside the twenty counts today and for the current car, not overall.
+            Send("ABC", 2000, 1);
+            WaitFor("label2", "Total Distance Today: 0.31");
+            Assert.Equal("Distance in Current Car: 0.12", Label("label1"));
+            Assert.Equal("Total Distance Today: 0.31", Label("label2"));
+            Assert.Equal("Overall Distance: 0.18", Label("label3"));
+            Assert.Equal("Total Distance in Current Car: 0.18", Label("label4"));
+        }
+
+        [Fact]
+        public void TotalsAreLoadedAndRewrittenOnClose() {
+            Show("XFG 1000\nXRT 2000\nZZZ 5000\n");
+
+            Send("XRT", 1000, 1);
+            WaitFor("label3", "Overall Distance: 1.92");
+            Assert.Equal("Overall Distance: 1.92", Label("label3"));
+            Assert.Equal("Total Distance in Current Car: 1.30", Label("label4"));
+
+            form.Close();
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "odometer.odo"));
+            Assert.Equal(20, lines.Length);
+            Assert.Contains("XFG 1000", lines);
+            Assert.Contains("XRT 2100", lines);
+            Assert.Contains("UF1 0", lines);
+        }
+
+        [Fact]
+        public void NewCarCountsOnlyItsOwnDistance() {
+            Show(shipped);
+
+            Send("XFG", 2500, 4);
+            Send("XRT", 10, 1);
+            WaitFor("label4", "Total Distance in Current Car: 0.00");
+            Assert.Equal("Distance in Current Car: 0.00", Label("label1"));
+            Assert.Equal("Total Distance Today: 0.62", Label("label2"));
+        }
+    }
+}
