@@ -53,6 +53,14 @@ namespace LFS_External_Client.Tests {
                 Application.DoEvents();
         }
 
+        // Checks the four labels, in miles: current car, today, overall and the car's total.
+        private void AssertMiles(string current, string today, string overall, string carTotal) {
+            Assert.Equal("Distance in Current Car: " + current, Label("label1"));
+            Assert.Equal("Total Distance Today: " + today, Label("label2"));
+            Assert.Equal("Overall Distance: " + overall, Label("label3"));
+            Assert.Equal("Total Distance in Current Car: " + carTotal, Label("label4"));
+        }
+
         [Fact]
         public void PacketsAddSpeedOverTenMetresAndShowMiles() {
             Show(shipped);
@@ -62,18 +70,12 @@ namespace LFS_External_Client.Tests {
             Send("XFG", -1000, 1);
             Send("XFG", 1000, 2);
             WaitFor("label2", "Total Distance Today: 0.18");
-            Assert.Equal("Distance in Current Car: 0.18", Label("label1"));
-            Assert.Equal("Total Distance Today: 0.18", Label("label2"));
-            Assert.Equal("Overall Distance: 0.18", Label("label3"));
-            Assert.Equal("Total Distance in Current Car: 0.18", Label("label4"));
+            AssertMiles("0.18", "0.18", "0.18", "0.18");
 
             // A car outside the twenty counts today and for the current car, not overall.
             Send("ABC", 2000, 1);
             WaitFor("label2", "Total Distance Today: 0.31");
-            Assert.Equal("Distance in Current Car: 0.12", Label("label1"));
-            Assert.Equal("Total Distance Today: 0.31", Label("label2"));
-            Assert.Equal("Overall Distance: 0.18", Label("label3"));
-            Assert.Equal("Total Distance in Current Car: 0.18", Label("label4"));
+            AssertMiles("0.12", "0.31", "0.18", "0.18");
         }
 
         [Fact]
@@ -82,8 +84,7 @@ namespace LFS_External_Client.Tests {
 
             Send("XRT", 1000, 1);
             WaitFor("label3", "Overall Distance: 1.92");
-            Assert.Equal("Overall Distance: 1.92", Label("label3"));
-            Assert.Equal("Total Distance in Current Car: 1.30", Label("label4"));
+            AssertMiles("0.06", "0.06", "1.92", "1.30");
 
             form.Close();
             string[] lines = File.ReadAllLines(Path.Combine(folder, "odometer.odo"));
@@ -100,8 +101,7 @@ namespace LFS_External_Client.Tests {
             Send("XFG", 2500, 4);
             Send("XRT", 10, 1);
             WaitFor("label4", "Total Distance in Current Car: 0.00");
-            Assert.Equal("Distance in Current Car: 0.00", Label("label1"));
-            Assert.Equal("Total Distance Today: 0.62", Label("label2"));
+            AssertMiles("0.00", "0.62", "0.62", "0.00");
         }
     }
 }
