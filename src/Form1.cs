@@ -11,7 +11,7 @@ namespace LFS_External_Client {
 
         /// <summary>
         /// Set in Form1_Load. If its constructor throws, this stays null and the closing handler
-        /// will fail.
+        /// only saves the totals.
         /// </summary>
         LFS_External.OutGauge.OutGaugeInterface OutGauge;
         // The car currently being driven
@@ -288,7 +288,8 @@ namespace LFS_External_Client {
         private void Form1_FormClosing(object sender, FormClosingEventArgs e) {
             // Closing the listener first stops packets from changing the totals while they are
             // being written.
-            OutGauge.Close();
+            if (OutGauge != null)
+                OutGauge.Close();
 
             if (File.Exists("odometer.odo")) {
                 // Overwrites the whole file, keeping the "CODE value" format the loader expects.

@@ -2,6 +2,8 @@ namespace LFS_External_Client.Tests {
     using System;
     using System.Diagnostics;
     using System.IO;
+    using System.Linq;
+    using System.Net;
     using System.Net.Sockets;
     using System.Text;
     using System.Windows.Forms;
@@ -16,10 +18,13 @@ namespace LFS_External_Client.Tests {
         readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "odometer.odo"));
         Form1 form;
+        // Closes any message box the form shows, such as the listener's error when the port is taken.
+        readonly Timer dismiss = new Timer { Interval = 100 };
 
         public void Dispose() {
             if (!form.IsDisposed)
                 form.Close();
+            dismiss.Dispose();
             Environment.CurrentDirectory = startFolder;
             Directory.Delete(folder, true);
         }
@@ -28,6 +33,11 @@ namespace LFS_External_Client.Tests {
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "odometer.odo"), odometer);
             Environment.CurrentDirectory = folder;
+            dismiss.Tick += delegate {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is Form1)).ToArray())
+                    box.Close();
+            };
+            dismiss.Start();
             form = new Form1();
             form.Show();
         }
@@ -91,6 +101,19 @@ namespace LFS_External_Client.Tests {
             Assert.Equal(20, lines.Length);
             Assert.Contains("XFG 1000", lines);
             Assert.Contains("XRT 2100", lines);
+            Assert.Contains("UF1 0", lines);
+        }
+
+        [Fact]
+        public void TotalsAreSavedWhenThePortIsTaken() {
+            // Mono shares a port between sockets unless one of them asks for it alone.
+            using (UdpClient taken = new UdpClient { ExclusiveAddressUse = true }) {
+                taken.Client.Bind(new IPEndPoint(IPAddress.Any, 35555));
+                Show("XFG 1000\n");
+                form.Close();
+            }
+            string[] lines = File.ReadAllLines(Path.Combine(folder, "odometer.odo"));
+            Assert.Contains("XFG 1000", lines);
             Assert.Contains("UF1 0", lines);
         }
 
