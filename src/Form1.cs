@@ -282,8 +282,7 @@ namespace LFS_External_Client {
         }
 
         /// <summary>
-        /// Saves per-car totals on close. The file is only rewritten if it already exists, so the
-        /// first run never creates it.
+        /// Saves per-car totals on close, creating odometer.odo on the first run.
         /// </summary>
         private void Form1_FormClosing(object sender, FormClosingEventArgs e) {
             // Closing the listener first stops packets from changing the totals while they are
@@ -291,32 +290,31 @@ namespace LFS_External_Client {
             if (OutGauge != null)
                 OutGauge.Close();
 
-            if (File.Exists("odometer.odo")) {
-                // Overwrites the whole file, keeping the "CODE value" format the loader expects.
-                StreamWriter sw = new StreamWriter("odometer.odo");
-                sw.WriteLine("UF1 " + UF1);
-                sw.WriteLine("XFG " + XFG);
-                sw.WriteLine("XRG " + XRG);
-                sw.WriteLine("LX4 " + LX4);
-                sw.WriteLine("LX6 " + LX6);
-                sw.WriteLine("RB4 " + RB4);
-                sw.WriteLine("FXO " + FXO);
-                sw.WriteLine("XRT " + XRT);
-                sw.WriteLine("RAC " + RAC);
-                sw.WriteLine("FZ5 " + FZ5);
-                sw.WriteLine("UFR " + UFR);
-                sw.WriteLine("XFR " + XFR);
-                sw.WriteLine("FXR " + FXR);
-                sw.WriteLine("XRR " + XRR);
-                sw.WriteLine("FZR " + FZR);
-                sw.WriteLine("MRT " + MRT);
-                sw.WriteLine("FBM " + FBM);
-                sw.WriteLine("FOX " + FOX);
-                sw.WriteLine("FO8 " + FO8);
-                sw.WriteLine("BF1 " + BF1);
-                sw.Flush();
-                sw.Close();
-            }
+            // Creates or overwrites the whole file, keeping the "CODE value" format the loader
+            // expects.
+            StreamWriter sw = new StreamWriter("odometer.odo");
+            sw.WriteLine("UF1 " + UF1);
+            sw.WriteLine("XFG " + XFG);
+            sw.WriteLine("XRG " + XRG);
+            sw.WriteLine("LX4 " + LX4);
+            sw.WriteLine("LX6 " + LX6);
+            sw.WriteLine("RB4 " + RB4);
+            sw.WriteLine("FXO " + FXO);
+            sw.WriteLine("XRT " + XRT);
+            sw.WriteLine("RAC " + RAC);
+            sw.WriteLine("FZ5 " + FZ5);
+            sw.WriteLine("UFR " + UFR);
+            sw.WriteLine("XFR " + XFR);
+            sw.WriteLine("FXR " + FXR);
+            sw.WriteLine("XRR " + XRR);
+            sw.WriteLine("FZR " + FZR);
+            sw.WriteLine("MRT " + MRT);
+            sw.WriteLine("FBM " + FBM);
+            sw.WriteLine("FOX " + FOX);
+            sw.WriteLine("FO8 " + FO8);
+            sw.WriteLine("BF1 " + BF1);
+            sw.Flush();
+            sw.Close();
         }
 
         /// <summary>

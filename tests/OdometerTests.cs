@@ -18,7 +18,7 @@ namespace LFS_External_Client.Tests {
         readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "odometer.odo"));
         Form1 form;
-        // Closes any message box the form shows, such as the listener's error when the port is taken.
+        // Closes any message box the form shows, such as the load's error when there is no file.
         readonly Timer dismiss = new Timer { Interval = 100 };
 
         public void Dispose() {
@@ -29,9 +29,11 @@ namespace LFS_External_Client.Tests {
             Directory.Delete(folder, true);
         }
 
+        // Shows the form over the given odometer.odo, or over none when it is null.
         private void Show(string odometer) {
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "odometer.odo"), odometer);
+            if (odometer != null)
+                File.WriteAllText(Path.Combine(folder, "odometer.odo"), odometer);
             Environment.CurrentDirectory = folder;
             dismiss.Tick += delegate {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is Form1)).ToArray())
@@ -102,6 +104,16 @@ namespace LFS_External_Client.Tests {
             Assert.Contains("XFG 1000", lines);
             Assert.Contains("XRT 2100", lines);
             Assert.Contains("UF1 0", lines);
+        }
+
+        [Fact]
+        public void TotalsAreSavedOnFirstRun() {
+            Show(null);
+
+            Send("XFG", 1000, 1);
+            WaitFor("label4", "Total Distance in Current Car: 0.06");
+            form.Close();
+            Assert.Contains("XFG 100", File.ReadAllLines(Path.Combine(folder, "odometer.odo")));
         }
 
         [Fact]
