@@ -72,8 +72,9 @@ namespace LFS_External_Client {
                 string line = null;
 
                 while ((line = sr.ReadLine()) != null) {
-                    // Every line needs at least three characters and a space after the code. A
-                    // shorter line throws, stops the load, and leaves sr open.
+                    // A line shorter than a code and its space, such as a blank line, is skipped.
+                    if (line.Length < 4)
+                        continue;
                     switch (line.Substring(0, 3)) {
                         case "UF1":
                             UF1 = Convert.ToDouble(line.Remove(0, 4).Trim());

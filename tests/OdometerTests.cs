@@ -92,7 +92,8 @@ namespace LFS_External_Client.Tests {
 
         [Fact]
         public void TotalsAreLoadedAndRewrittenOnClose() {
-            Show("XFG 1000\nXRT 2000\nZZZ 5000\n");
+            // The blank line is skipped and the load goes on past it.
+            Show("XFG 1000\n\nXRT 2000\nZZZ 5000\n");
 
             Send("XRT", 1000, 1);
             WaitFor("label3", "Overall Distance: 1.92");
