@@ -168,9 +168,9 @@ namespace LFS_External_Client {
 
             // Each packet adds Speed / 10 raw units to the totals. Zero or negative speed adds
             // nothing, so reversing never lowers a total.
-            double myDouble = 0;
+            double packetDistance = 0;
             if (og.Speed > 0)
-                myDouble = og.Speed / 10;
+                packetDistance = og.Speed / 10;
 
             // The reset comes before any distance is added, so a new car's count starts with
             // its own first packet.
@@ -184,92 +184,92 @@ namespace LFS_External_Client {
             // not to any per-car total or to the overall distance.
             switch (og.Car) {
                 case "UF1":
-                    UF1 += myDouble;
+                    UF1 += packetDistance;
                     // The factor turns metres into miles, so 1609 becomes about 0.99976 miles. The
                     // label keeps only the first four characters, so 12.3456 shows as "12.3" and
                     // 1234.5 shows as "1234". PadRight makes 0 show as "0000".
                     label4.Text = "Total Distance in Current Car: " + (UF1 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "XFG":
-                    XFG += myDouble;
+                    XFG += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (XFG * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "XRG":
-                    XRG += myDouble;
+                    XRG += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (XRG * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "LX4":
-                    LX4 += myDouble;
+                    LX4 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (LX4 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "LX6":
-                    LX6 += myDouble;
+                    LX6 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (LX6 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "RB4":
-                    RB4 += myDouble;
+                    RB4 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (RB4 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FXO":
-                    FXO += myDouble;
+                    FXO += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FXO * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "XRT":
-                    XRT += myDouble;
+                    XRT += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (XRT * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "RAC":
-                    RAC += myDouble;
+                    RAC += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (RAC * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FZ5":
-                    FZ5 += myDouble;
+                    FZ5 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FZ5 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "UFR":
-                    UFR += myDouble;
+                    UFR += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (UFR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "XFR":
-                    XFR += myDouble;
+                    XFR += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (XFR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FXR":
-                    FXR += myDouble;
+                    FXR += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FXR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "XRR":
-                    XRR += myDouble;
+                    XRR += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (XRR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FZR":
-                    FZR += myDouble;
+                    FZR += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FZR * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "MRT":
-                    MRT += myDouble;
+                    MRT += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (MRT * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FBM":
-                    FBM += myDouble;
+                    FBM += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FBM * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FOX":
-                    FOX += myDouble;
+                    FOX += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FOX * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "FO8":
-                    FO8 += myDouble;
+                    FO8 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (FO8 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
                 case "BF1":
-                    BF1 += myDouble;
+                    BF1 += packetDistance;
                     label4.Text = "Total Distance in Current Car: " + (BF1 * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
                     break;
             }
 
-            DistanceCurrentCar += myDouble;
-            DistanceToday += myDouble;
+            DistanceCurrentCar += packetDistance;
+            DistanceToday += packetDistance;
 
             // The same factor and four-character cut are used here, so any change to the display
             // format must be made on every label.
