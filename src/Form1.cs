@@ -323,8 +323,8 @@ namespace LFS_External_Client {
         /// returns false and the handler runs on the calling thread.
         /// </summary>
         private bool DoInvoke() {
-            foreach (System.Windows.Forms.Control q in this.Controls) {
-                if (q.InvokeRequired)
+            foreach (System.Windows.Forms.Control control in this.Controls) {
+                if (control.InvokeRequired)
                     return true;
                 else
                     return false;
