@@ -156,9 +156,7 @@ namespace LFS_External_Client {
                 // Packets arrive off the UI thread, so the handler re-invokes itself on it; if the
                 // invoke throws, for instance while the form is closing, the packet is dropped.
                 if (DoInvoke()) {
-                    Object[] myArr = new Object[1];
-                    myArr[0] = og;
-                    this.Invoke(new dlgOutGauge(OutGauge_Received), myArr);
+                    this.Invoke(new dlgOutGauge(OutGauge_Received), og);
                     return;
                 }
             }
@@ -277,9 +275,9 @@ namespace LFS_External_Client {
             label2.Text = "Total Distance Today: " + (DistanceToday * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
             // Overall is worked out again on each packet as the sum of all twenty per-car totals,
             // so it leaves out cars outside the list.
-            label3.Text = "Overall Distance: " + Convert.ToString(((UF1 + XFG + XRG + LX4 + LX6 + RB4 + FXO +
+            label3.Text = "Overall Distance: " + ((UF1 + XFG + XRG + LX4 + LX6 + RB4 + FXO +
                                                                     XRT + RAC + FZ5 + UFR + XFR + FXR + XRR +
-                                                                    FZR + MRT + FBM + FOX + FO8 + BF1) * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4));
+                                                                    FZR + MRT + FBM + FOX + FO8 + BF1) * 0.0006213712F).ToString().PadRight(4, '0').Substring(0, 4);
         }
 
         /// <summary>
